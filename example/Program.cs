@@ -81,8 +81,9 @@ public static class Host
 	{
 		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0 || w[0].StartsWith("#")) return;
-		var target = w.Length > 1 ? Engine.Find(w[1]) : null;
-		if (target == null && (w[0] == "send" || w[0] == "show")) Console.WriteLine("no object " + w[1]);
+		bool named = w[0] == "send" || w[0] == "show";
+		var target = named ? Engine.Find(w[1]) : null;
+		if (named && target == null) Console.WriteLine("no object " + w[1]);
 		else if (w[0] == "mouse")
 		{
 			mouse = new Vector3(Number(w[1]), Number(w[2]), 0f);
