@@ -49,9 +49,7 @@ public class ClickInstanceMove : MonoBehaviour {
 			
 			Vector3 v3 = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			// Z is forced to 0 so the item stays on one plane.
-			Vector3 pos2 = new Vector3 (v3.x, v3.y, 0f);
-			
-			move.transform.position=pos2;
+			move.transform.position = new Vector3 (v3.x, v3.y, 0f);
 		}
 	}
 }
