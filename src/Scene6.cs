@@ -200,7 +200,7 @@ public class Scene6 : MonoBehaviour
         }
 
         countPanels++;
-        Debug.Log(""+countPanels);
+        Debug.Log(countPanels);
         // Ends the colour step. Removing each cake part's collider means raycasts no longer hit
         // it. Removing its Rigidbody and InterectScript leaves it where it is.
         if (countPanels == 2)
